@@ -158,13 +158,12 @@ public class GameManager : MonoBehaviour
     }
     private void CheckEnvironmentValues()
     {
-        // Tense is set at or beyond either tense threshold. Otherwise the else-if uses OR, so with
-        // lowMain <= highMain it is almost always true and clears the flag.
+        // Tense is set at or beyond either tense threshold, and cleared only between the main thresholds.
         if (Stats.Environment >= highEnvironmentTense || Stats.Environment <= lowEnvironmentTense)
         {
             environmentTense = true;
         }
-        else if(Stats.Environment <= highEnvironmentMain || Stats.Environment >= lowEnvironmentMain)
+        else if(Stats.Environment <= highEnvironmentMain && Stats.Environment >= lowEnvironmentMain)
         {
             environmentTense = false;
         }
@@ -205,7 +204,7 @@ public class GameManager : MonoBehaviour
         {
             resourceTense = true;
         }
-        else if (Stats.Resources <= highResourcesMain || Stats.Resources >= lowResourcesMain)
+        else if (Stats.Resources <= highResourcesMain && Stats.Resources >= lowResourcesMain)
         {
             resourceTense = false;
         }
@@ -216,7 +215,7 @@ public class GameManager : MonoBehaviour
         {
             welfareTense = true;
         }
-        else if (Stats.Welfare <= highWelfareMain || Stats.Welfare >= lowWelfareMain)
+        else if (Stats.Welfare <= highWelfareMain && Stats.Welfare >= lowWelfareMain)
         {
             welfareTense = false;
         }
@@ -407,6 +406,7 @@ public class GameManager : MonoBehaviour
             // used or the list is empty.
             selectedStory = Random.Range(0, saves.stories.Count);
         } while(saves.stories[selectedStory].used == true);
+        saves.stories[selectedStory].used = true;
         
         Queue<int> eventsQueue = new Queue<int>();
 

@@ -21,6 +21,7 @@ namespace UnityEngine
         {
             components.Clear();
             coroutines.Clear();
+            // Twice: the keys pressed for the next frame, then the keys down.
             Input.NextFrame();
             Input.NextFrame();
             Application.hasQuit = false;

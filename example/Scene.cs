@@ -100,9 +100,10 @@ public class Scene
         Storm = new GameObject("VFXStorm");
         Snow = new GameObject("VFXSnow");
         Background = Add<Image>("Bg");
+        string[] scores = { "Environment", "Resources", "Welfare" };
         List<Card> disasters = new List<Card>();
         foreach (string level in new[] { "0", "100" })
-            foreach (string stat in new[] { "Environment", "Resources", "Welfare" })
+            foreach (string stat in scores)
                 disasters.Add(Resources.Load<Card>("Cards/Disaster-" + stat + "-" + level));
         List<object> managerFields = new List<object> { "audioManager", AudioManager, "cardViewer", CardViewer, "choices", Choices,
             "debug", debug, "removePlayedCards", removePlayedCards,
@@ -112,7 +113,7 @@ public class Scene
             "BGNormal", new Sprite { name = "BGNormal" }, "BGCrashed", new Sprite { name = "BGCrashed" },
             "defaultEndCard", Resources.Load<EndCard>("Cards/End"), "tutorialFirstCard", Resources.Load<Card>("Cards/Tutorial"),
             "prologueFirstCard", Resources.Load<Card>("Cards/Prologue"), "disasters", disasters };
-        foreach (string stat in new[] { "Environment", "Resources", "Welfare" })
+        foreach (string stat in scores)
             managerFields.AddRange(new object[] { "low" + stat + "Tense", 20f, "high" + stat + "Tense", 80f,
                 "low" + stat + "Main", 30f, "high" + stat + "Main", 70f });
         GameManager = Add<GameManager>("GameManager", managerFields.ToArray());

@@ -39,12 +39,8 @@ public class Scene
 
     public Scene(bool debug, bool removePlayedCards)
     {
-        // Unity's reload at Play: no object, and no callback of the last run, is left.
+        // Unity's scene load: the objects of the last scene are destroyed; the static Stats keep what they hold.
         PlayerLoop.NewScene();
-        Stats.onChangeEnvironment = null;
-        Stats.onChangeResources = null;
-        Stats.onChangeWelfare = null;
-        Stats.onGlobalTimerChange = null;
 
         Saves = ScriptableObject.CreateInstance<Saves>();
         Add<SaveBuilder>("SaveBuilder", "saves", Saves);

@@ -24,6 +24,11 @@ class BarGlobalTimer : MonoBehaviour
 		slider.maxValue = gameManager.TotalStartingCards;
 	}
 
+	private void OnDestroy()
+	{
+		Stats.onGlobalTimerChange -= SetSlider;
+	}
+
 	private void SetSlider()
 	{
 		slider.value = Stats.PlayedEvents;

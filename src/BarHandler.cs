@@ -47,6 +47,12 @@ public class BarHandler : MonoBehaviour
         Stats.onChangeResources += ChangeResourcesBar;
         Stats.onChangeWelfare += ChangeWelfareBar;
     }
+    private void OnDestroy()
+    {
+        Stats.onChangeEnvironment -= ChangeEnvironmentBar;
+        Stats.onChangeResources -= ChangeResourcesBar;
+        Stats.onChangeWelfare -= ChangeWelfareBar;
+    }
     public void Show()
     {
         environmentBarContainer.SetActive(true);

@@ -59,12 +59,12 @@ public class CardViewer : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         IsVisible = false;
 
         startPosition = transform.position;
+
+        timer = gameManager.SecondsPerCard;
     }
 
     void Start()
     {
-        timer = gameManager.SecondsPerCard;
-
         oldMousePosition = Input.mousePosition;
 
         iconForest.enabled = false;

@@ -156,6 +156,12 @@ public class GameManager : MonoBehaviour
             NewGame();
         }
     }
+    private void OnDestroy()
+    {
+        Stats.onChangeEnvironment -= CheckEnvironmentValues;
+        Stats.onChangeResources -= CheckResourcesValues;
+        Stats.onChangeWelfare -= CheckWelfareValues;
+    }
     private void CheckEnvironmentValues()
     {
         // Tense is set at or beyond either tense threshold, and cleared only between the main thresholds.

@@ -42,8 +42,12 @@ public class Saves : ScriptableObject
             }
         }
 
-        // Sort the list by ID
-        startingCards.Sort((card, card1) => string.Compare(card.ID, card1.ID, System.StringComparison.Ordinal));
+        // Sort the list by group number, then by ID
+        startingCards.Sort((card, card1) =>
+        {
+            int byGroup = int.Parse(card.ID.Split('-')[1]).CompareTo(int.Parse(card1.ID.Split('-')[1]));
+            return byGroup != 0 ? byGroup : string.Compare(card.ID, card1.ID, System.StringComparison.Ordinal);
+        });
 
         // Répartir les histoires
         int looped = 0;

@@ -11,6 +11,7 @@ public class GameTests
     [Fact]
     public void TheFirstDeckOpensTheTutorialAndPrologueAndEndsWithTheEndCard()
     {
+        Scene old = Start();
         Scene scene = Start();
         List<string> dealt = new List<string> { scene.CardViewer.CurrentCard.ID };
         while (dealt.Last() != "End" && dealt.Count < 20)
@@ -19,6 +20,8 @@ public class GameTests
         Assert.Equal(new[] { "Tutorial", "Prologue" }, dealt.Take(2));
         Assert.Equal("End", dealt.Last());
         Assert.Equal(dealt.Count, scene.Progress.maxValue);
+        // The scene loaded before is destroyed: its progress bar no longer follows.
+        Assert.Equal(0, old.Progress.value);
         // The end card's up swipe starts a second game, without the tutorial.
         Assert.Equal("Prologue", TimeOut(scene));
     }
@@ -75,6 +78,8 @@ public class GameTests
     [Fact]
     public void TheBarsAndTheirChangeBarsReachTheNewScores()
     {
+        Scene old = Start();
+        float[] oldBars = old.Bars.Concat(old.ChangeBars).Select(bar => bar.value).ToArray();
         Scene scene = Start();
         scene.GameManager.OpenCard(Resources.Load<Card>("StartingCards/E-0"));
         scene.Hold(Choice.Type.Right);
@@ -83,6 +88,8 @@ public class GameTests
 
         Assert.Equal(Scores(), scene.Bars.Select(bar => (int)bar.value));
         Assert.Equal(Scores(), scene.ChangeBars.Select(bar => (int)bar.value));
+        // The scene loaded before is destroyed: its bars no longer follow.
+        Assert.Equal(oldBars, old.Bars.Concat(old.ChangeBars).Select(bar => bar.value));
     }
 
     [Fact]
@@ -120,9 +127,12 @@ public class GameTests
     [Fact]
     public void TheSkyShowsSnowStormAndTheCrashedBackgroundAtTheirThresholds()
     {
+        Scene old = Start();
         Scene scene = Start();
         Press(scene, KeyCode.Alpha1, 2);
         Assert.True(scene.Snow.activeSelf);
+        // The scene loaded before is destroyed: its sky no longer follows.
+        Assert.False(old.Snow.activeSelf);
 
         Press(scene, KeyCode.Alpha4, 4);
         Assert.False(scene.Snow.activeSelf);

@@ -15,10 +15,13 @@ namespace UnityEngine
         private static int frame;
 
         /// <summary>
-        /// Starts an empty scene: every object, coroutine, pending key and quit request of the last one is forgotten.
+        /// Starts an empty scene: the last one's objects are destroyed (OnDestroy on those that woke), and every object,
+        /// coroutine, pending key and quit request of it is forgotten. Static fields keep their values, as in Unity.
         /// </summary>
         public static void NewScene()
         {
+            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().Where(behaviour => behaviour.awoken).ToArray())
+                Call(behaviour, "OnDestroy", new object[0]);
             components.Clear();
             coroutines.Clear();
             // Twice: the keys pressed for the next frame, then the keys down.
